@@ -1,0 +1,42 @@
+using System;
+using System.Linq;
+using System.Text;
+
+namespace ZenveFen
+{
+    public static class TeluguLegacyText
+    {
+        static TeluguLegacyText()
+        {
+        }
+
+        public static string DecodeStoredText(string text)
+        {
+            // Null, empty and pure-ASCII text are returned unchanged, because ASCII bytes are
+            // identical in both encodings.
+            if (string.IsNullOrEmpty(text) || IsPlainAscii(text))
+            {
+                return text;
+            }
+
+            try
+            {
+                // Convert back to the original encoding and treat it as UTF-8. This allows
+                // recognizing older mojibake formats while staying future-proof for UTF-8 raw text.
+                byte[] bytes = Encoding.GetEncoding(1252).GetBytes(text);
+                string converted = Encoding.UTF8.GetString(bytes);
+                // U+FFFD means the bytes were not valid UTF-8, so the input is kept.
+                return converted.Contains('\uFFFD') ? text : converted;
+            }
+            catch
+            {
+                return text;
+            }
+        }
+
+        private static bool IsPlainAscii(string text)
+        {
+            return text.All(ch => ch <= 127);
+        }
+    }
+}
