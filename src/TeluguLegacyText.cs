@@ -8,6 +8,8 @@ namespace ZenveFen
     {
         static TeluguLegacyText()
         {
+            // Code page 1252 exists on .NET only once the code-page provider is registered.
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
         }
 
         public static string DecodeStoredText(string text)

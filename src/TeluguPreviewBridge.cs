@@ -4,6 +4,12 @@ namespace ZenveFen
 {
     public static class TeluguPreviewBridge
     {
+        // ToPua reads code page 1252 too, and may run before TeluguLegacyText is first used.
+        static TeluguPreviewBridge()
+        {
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+        }
+
         /// <summary>
         /// Every character ends up in the U+F0xx private-use range, so the output is never shorter
         /// than the input.
