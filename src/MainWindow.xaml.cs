@@ -90,14 +90,7 @@ namespace ZenveFen
             {
                 IsEnabled = true,
                 PhotoshopOnly = settings.PhotoshopOnly,
-                PrimaryToggleKey = settings.PrimaryHotkey switch
-                {
-                    "ScrollLock" => 0x91u,
-                    "Pause" => 0x13u,
-                    "CapsLock" => 0x14u,
-                    "F11" => 0x7Au,
-                    _ => 0x7Bu
-                },
+                PrimaryToggleKey = AppSettings.GetToggleKeyCode(settings.PrimaryHotkey),
                 InjectionMode = TextInjectionMode.PuaSendInput,
                 Engine = new PhoneticTypingEngine()
             };

@@ -100,7 +100,7 @@ namespace ZenveFen
         /// <summary>
         /// The Telugu one keystroke types, or null for a key with none.
         /// </summary>
-        public string GetBaseOutput(string key)
+        public string? GetBaseOutput(string key)
         {
             return BaseOutputs.TryGetValue(key, out var output) ? output : null;
         }
