@@ -93,9 +93,9 @@ namespace ZenveFen
                     {
                         lock (SyncLock)
                         {
-                            // ToDictionary throws on duplicate local Ids. The outer catch swallows
-                            // that, so the sync is dropped.
-                            var currentMap = _banners.ToDictionary(x => x.Id, x => (x.Impressions, x.Clicks));
+                            // A feed may repeat an Id, so only the first banner with each Id gives
+                            // the counters.
+                            var currentMap = _banners.DistinctBy(x => x.Id).ToDictionary(x => x.Id, x => (x.Impressions, x.Clicks));
                             foreach (var nb in newList)
                             {
                                 if (currentMap.TryGetValue(nb.Id, out var existing))
@@ -110,10 +110,9 @@ namespace ZenveFen
 
                             if (root.TryGetProperty("carouselIntervalSeconds", out var intervalE))
                             {
-                                int rem = intervalE.GetInt32();
-                                // Out-of-range values are ignored, not clamped. For example, 90
-                                // keeps the current value, while the setter would store 60.
-                                if (rem >= 2 && rem <= 60) _carouselIntervalSeconds = rem;
+                                // Out-of-range and non-numeric values are ignored, not clamped. For
+                                // example, 90 keeps the current value, while the setter would store 60.
+                                if (intervalE.TryGetInt32(out int rem) && rem >= 2 && rem <= 60) _carouselIntervalSeconds = rem;
                             }
                             if (root.TryGetProperty("broadcastMessage", out var bcastE))
                             {
@@ -139,8 +138,11 @@ namespace ZenveFen
             set
             {
                 // Clamped to 2–60. For example, 1 becomes 2 and 90 becomes 60.
-                _carouselIntervalSeconds = Math.Max(2, Math.Min(60, value));
-                Save();
+                lock (SyncLock)
+                {
+                    _carouselIntervalSeconds = Math.Max(2, Math.Min(60, value));
+                    Save();
+                }
             }
         }
 
@@ -153,8 +155,11 @@ namespace ZenveFen
             set
             {
                 // Null is stored as empty, which hides the overlay.
-                _broadcastMessage = value ?? "";
-                Save();
+                lock (SyncLock)
+                {
+                    _broadcastMessage = value ?? "";
+                    Save();
+                }
                 BannersUpdated?.Invoke();
             }
         }
@@ -375,10 +380,12 @@ namespace ZenveFen
                         }
                     }
                 }
-                catch { /* Fall through to seed defaults */ }
+                // An unreadable or partly written file is left as it is, and nothing is seeded
+                // over it.
+                catch { return; }
 
-                // Reached when the file is missing, unreadable or malformed. The Save that follows
-                // overwrites it with the seed data.
+                // Reached when the file is missing or holds no banners. The Save that follows
+                // writes the seed data.
                 SeedDefaults();
                 Save();
             }

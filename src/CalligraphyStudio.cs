@@ -206,7 +206,7 @@ string tmpPath = Path.Combine(Path.GetTempPath(), "TeluguCalligraphyArt.png");
                 if (!File.Exists(psExe))
                 {
                     if (StatusLabel != null) StatusLabel.Text = "❌ Photoshop not found. Use Export PNG.";
-                    if (StatusLabel != null) StatusLabel.Text = "📋 Copied with transparency! Open Photoshop and press Ctrl+V.";
+                    if (StatusLabel != null) StatusLabel.Text += " 📋 Copied with transparency! Open Photoshop and press Ctrl+V.";
                     return;
                 }
 

@@ -30,6 +30,7 @@ namespace ZenveFen
         private List<BannerItem> _activeBanners = new List<BannerItem>();
         private int _currentBannerIndex = -1;
         private bool _isTransitioning = false;
+        private bool _updateShown = false;
 
         // Pre-cached Accent Brushes for zero-allocation high-performance UI updates
         private static readonly LinearGradientBrush OnBgBrush = new LinearGradientBrush(Color.FromRgb(4, 120, 87), Color.FromRgb(16, 185, 129), new Point(0, 0), new Point(1, 1));
@@ -144,6 +145,7 @@ namespace ZenveFen
                 {
                     this.Dispatcher.Invoke(() =>
                     {
+                        _updateShown = true;
                         BroadcastRibbon.Visibility = Visibility.Visible;
                         BroadcastRibbonText.Text = $"New Update v{update.LatestVersion} Available - Click to Update";
                         BroadcastRibbon.Cursor = System.Windows.Input.Cursors.Hand;
@@ -495,6 +497,8 @@ namespace ZenveFen
 
         private void UpdateBroadcastRibbon()
         {
+            // Once an update is found the ribbon keeps its notice, since clicks on it open the download.
+            if (_updateShown) return;
             string msg = BannerStore.BroadcastMessage?.Trim() ?? "";
             if (!string.IsNullOrEmpty(msg))
             {

@@ -25,7 +25,8 @@ namespace ZenveFen
             {
                 // Convert back to the original encoding and treat it as UTF-8. This allows
                 // recognizing older mojibake formats while staying future-proof for UTF-8 raw text.
-                byte[] bytes = Encoding.GetEncoding(1252).GetBytes(text);
+                // A character outside code page 1252, as in Unicode Telugu, throws and is kept.
+                byte[] bytes = Encoding.GetEncoding(1252, EncoderFallback.ExceptionFallback, DecoderFallback.ReplacementFallback).GetBytes(text);
                 string converted = Encoding.UTF8.GetString(bytes);
                 // U+FFFD means the bytes were not valid UTF-8, so the input is kept.
                 return converted.Contains('\uFFFD') ? text : converted;

@@ -395,6 +395,8 @@ namespace ZenveFen
                         sb.Append(basic);
                         sb.Append(vowel.Value.telugu);
                         index += vowel.Value.latin.Length;
+                        // Before a vowel the y of "ey" starts the next syllable: "meyaka" -> మేయక.
+                        if (vowel.Value.latin == "ey" && index < input.Length && IsVowelChar(input[index])) index--;
 
                         // Post-vowel suma (e.g., kam -> కం)
                         if (index < input.Length && input[index] == 'm' && IsSunnaM(input, index))

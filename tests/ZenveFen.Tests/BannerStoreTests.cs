@@ -109,6 +109,42 @@ namespace ZenveFen.Tests
         }
 
         [Fact]
+        public async Task RemoteSync_AfterAFeedWithARepeatedId_StillApplies()
+        {
+            Seed();
+            string twice = "{\"id\":\"same\",\"title\":\"T\",\"imageUrl\":\"i.jpg\"}";
+            await SyncFrom("{\"banners\":[" + twice + "," + twice + "]}");
+            await SyncFrom("{\"banners\":[{\"id\":\"next\",\"title\":\"Next\",\"imageUrl\":\"n.jpg\"}]}");
+
+            Assert.Equal(new[] { "Next" }, BannerStore.GetAllBanners().Select(b => b.Title));
+        }
+
+        [Fact]
+        public void Load_OfAnUnreadableFile_LeavesItAsItWas()
+        {
+            Seed();
+            string file = Path.Combine(AppContext.BaseDirectory, "banners_data.json");
+            File.WriteAllText(file, "{\"banners\":[{\"title\":");
+            Reload();
+
+            Assert.Equal("{\"banners\":[{\"title\":", File.ReadAllText(file));
+        }
+
+        private static async Task SyncFrom(string feed)
+        {
+            using var server = new StubServer(200, feed);
+            Environment.SetEnvironmentVariable("TD_API_BASE_URL", server.BaseUrl);
+            try
+            {
+                await BannerStore.FetchRemoteBannersAsync();
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("TD_API_BASE_URL", null);
+            }
+        }
+
+        [Fact]
         public async Task RemoteSync_WithAFailingStatus_LeavesTheStoreAsItWas()
         {
             Seed();

@@ -19,6 +19,7 @@ namespace ZenveFen.Tests
         [InlineData("srikar", "శ్రీకర్")]  // the sri prefix
         [InlineData("prakash", "ప్రకష్")]  // word-final sh after other letters is ష
         [InlineData("sh", "శ్")]          // a lone sh stays శ
+        [InlineData("meyaka", "మేయక")]     // the y of ey before a vowel starts the next syllable
         public void Convert_AppliesTheLetterRules(string roman, string telugu)
         {
             Assert.Equal(telugu, TeluguPhoneticEngine.Convert(roman));
@@ -59,6 +60,7 @@ namespace ZenveFen.Tests
         [InlineData("à°•", "క")]    // UTF-8 stored through code page 1252 comes back
         [InlineData("Anu 7", "Anu 7")] // ASCII stays
         [InlineData("Café", "Café")]  // bytes that are no UTF-8 stay
+        [InlineData("క", "క")]        // Unicode Telugu is no stored text and stays
         public void DecodeStoredText_ReadsBackStoredUtf8(string stored, string text)
         {
             Assert.Equal(text, TeluguLegacyText.DecodeStoredText(stored));
