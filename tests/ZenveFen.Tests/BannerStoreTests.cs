@@ -85,20 +85,18 @@ namespace ZenveFen.Tests
             int updates = 0;
             Action onUpdate = () => updates++;
 
-            using var server = new StubServer(200, feed);
-            Environment.SetEnvironmentVariable("TD_API_BASE_URL", server.BaseUrl + "/");
             BannerStore.BannersUpdated += onUpdate;
+            string? path;
             try
             {
-                await BannerStore.FetchRemoteBannersAsync();
+                path = await SyncFrom(200, feed);
             }
             finally
             {
                 BannerStore.BannersUpdated -= onUpdate;
-                Environment.SetEnvironmentVariable("TD_API_BASE_URL", null);
             }
 
-            Assert.Equal("/api/banners", server.LastPath);
+            Assert.Equal("/api/banners", path);
             Assert.Equal(1, updates);
             var all = BannerStore.GetAllBanners();
             Assert.Equal(new[] { "Synced", "Fresh" }, all.Select(b => b.Title));
@@ -113,8 +111,8 @@ namespace ZenveFen.Tests
         {
             Seed();
             string twice = "{\"id\":\"same\",\"title\":\"T\",\"imageUrl\":\"i.jpg\"}";
-            await SyncFrom("{\"banners\":[" + twice + "," + twice + "]}");
-            await SyncFrom("{\"banners\":[{\"id\":\"next\",\"title\":\"Next\",\"imageUrl\":\"n.jpg\"}]}");
+            await SyncFrom(200, "{\"banners\":[" + twice + "," + twice + "]}");
+            await SyncFrom(200, "{\"banners\":[{\"id\":\"next\",\"title\":\"Next\",\"imageUrl\":\"n.jpg\"}]}");
 
             Assert.Equal(new[] { "Next" }, BannerStore.GetAllBanners().Select(b => b.Title));
         }
@@ -130,26 +128,24 @@ namespace ZenveFen.Tests
             Assert.Equal("{\"banners\":[{\"title\":", File.ReadAllText(file));
         }
 
-        private static async Task SyncFrom(string feed)
-        {
-            using var server = new StubServer(200, feed);
-            Environment.SetEnvironmentVariable("TD_API_BASE_URL", server.BaseUrl);
-            try
-            {
-                await BannerStore.FetchRemoteBannersAsync();
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("TD_API_BASE_URL", null);
-            }
-        }
-
         [Fact]
         public async Task RemoteSync_WithAFailingStatus_LeavesTheStoreAsItWas()
         {
             Seed();
-            using var server = new StubServer(500, "{\"banners\":[{\"title\":\"T\",\"imageUrl\":\"i.jpg\"}]}");
-            Environment.SetEnvironmentVariable("TD_API_BASE_URL", server.BaseUrl);
+            string? path = await SyncFrom(500, "{\"banners\":[{\"title\":\"T\",\"imageUrl\":\"i.jpg\"}]}");
+
+            Assert.Equal("/api/banners", path);
+            Assert.Equal((135, 15, 11.11, 3, 3), BannerStore.GetAnalyticsSummary());
+        }
+
+        /// <summary>
+        /// Runs one sync against a feed that answers with this status and body, its base URL given
+        /// with a trailing slash, and gives the path the sync asked for.
+        /// </summary>
+        private static async Task<string?> SyncFrom(int status, string feed)
+        {
+            using var server = new StubServer(status, feed);
+            Environment.SetEnvironmentVariable("TD_API_BASE_URL", server.BaseUrl + "/");
             try
             {
                 await BannerStore.FetchRemoteBannersAsync();
@@ -158,9 +154,7 @@ namespace ZenveFen.Tests
             {
                 Environment.SetEnvironmentVariable("TD_API_BASE_URL", null);
             }
-
-            Assert.Equal("/api/banners", server.LastPath);
-            Assert.Equal((135, 15, 11.11, 3, 3), BannerStore.GetAnalyticsSummary());
+            return server.LastPath;
         }
     }
 }
