@@ -56,7 +56,7 @@ namespace ZenveFen
                     var newList = new List<BannerItem>();
                     foreach (var b in bannersArr.EnumerateArray())
                     {
-                        var initId = b.TryGetProperty("id", out var idE) ? (idE.GetString() ?? "") : "";
+                        var remoteId = b.TryGetProperty("id", out var idE) ? (idE.GetString() ?? "") : "";
                         var title = b.TryGetProperty("title", out var titleE) ? (titleE.GetString() ?? "") : "";
                         var img = b.TryGetProperty("imageUrl", out var imgE) ? (imgE.GetString() ?? "") : "";
                         var targetUrl = b.TryGetProperty("targetUrl", out var targetE) ? (targetE.GetString() ?? "") : "";
@@ -75,7 +75,7 @@ namespace ZenveFen
                             // counters therefore never match below and restart at zero each time.
                             newList.Add(new BannerItem
                             {
-                                Id = string.IsNullOrWhiteSpace(initId) ? Guid.NewGuid().ToString("N") : initId,
+                                Id = string.IsNullOrWhiteSpace(remoteId) ? Guid.NewGuid().ToString("N") : remoteId,
                                 Title = title,
                                 ImageUrl = img,
                                 TargetUrl = string.IsNullOrWhiteSpace(targetUrl) ? "https://portal.example" : targetUrl,
@@ -112,7 +112,7 @@ namespace ZenveFen
                             {
                                 // Out-of-range and non-numeric values are ignored, not clamped. For
                                 // example, 90 keeps the current value, while the setter would store 60.
-                                if (intervalE.TryGetInt32(out int rem) && rem >= 2 && rem <= 60) _carouselIntervalSeconds = rem;
+                                if (intervalE.TryGetInt32(out int interval) && interval >= 2 && interval <= 60) _carouselIntervalSeconds = interval;
                             }
                             if (root.TryGetProperty("broadcastMessage", out var bcastE))
                             {

@@ -45,7 +45,7 @@ public static class Telugu7Encoder
     {
         if (string.IsNullOrEmpty(input)) return string.Empty;
 
-        var root = new StringBuilder();
+        var output = new StringBuilder();
         int i = 0;
 
         while (i < input.Length)
@@ -54,7 +54,7 @@ public static class Telugu7Encoder
 
             if (!IsTelugu(ch))
             {
-                root.Append(ch);
+                output.Append(ch);
                 i++;
                 continue;
             }
@@ -92,9 +92,9 @@ public static class Telugu7Encoder
             string baseCore;
             // Lookups run from most to least specific: half form, syllable, base plus matra, plain
             // base, then the raw character. The first hit wins.
-            if (gunintamPending && Maps.Gunintam.TryGetValue(ch + Virama.ToString(), out string? gArch))
+            if (gunintamPending && Maps.Gunintam.TryGetValue(ch + Virama.ToString(), out string? gHalf))
             {
-                baseCore = gArch;
+                baseCore = gHalf;
                 gunintamPending = false;
             }
             else if (Maps.Gunintam.TryGetValue(syllable, out string? gSyl))
@@ -133,20 +133,20 @@ public static class Telugu7Encoder
                 else rightBuffer.Append(vf);
             }
 
-            root.Append(leftBuffer).Append(baseCore).Append(rightBuffer);
+            output.Append(leftBuffer).Append(baseCore).Append(rightBuffer);
 
             // This is still true only when the half-form lookup missed, so the virama's own glyph,
             // if any, follows the syllable.
             if (gunintamPending)
             {
-                if (Maps.Base.TryGetValue(Virama.ToString(), out string? visarg))
-                    root.Append(visarg);
+                if (Maps.Base.TryGetValue(Virama.ToString(), out string? viramaGlyph))
+                    output.Append(viramaGlyph);
             }
 
             // j is always at least i + 1, so the loop always advances.
             i = j;
         }
 
-        return TeluguLegacyText.DecodeStoredText(root.ToString());
+        return TeluguLegacyText.DecodeStoredText(output.ToString());
     }
 }

@@ -398,7 +398,7 @@ namespace ZenveFen
                         // Before a vowel the y of "ey" starts the next syllable: "meyaka" -> మేయక.
                         if (vowel.Value.latin == "ey" && index < input.Length && IsVowelChar(input[index])) index--;
 
-                        // Post-vowel suma (e.g., kam -> కం)
+                        // Post-vowel sunna (e.g., kam -> కం)
                         if (index < input.Length && input[index] == 'm' && IsSunnaM(input, index))
                         {
                             sb.Append('ం');

@@ -63,7 +63,7 @@ namespace ZenveFen
                         // outer catch turns that into null.
                         string latestVersion = root.TryGetProperty("latest_version", out var lv) ? lv.GetString() ?? "" : "";
                         string downloadUrl = root.TryGetProperty("download_url", out var du) ? du.GetString() ?? "" : "";
-                        string releaseNotes = root.TryGetProperty("release_notes", out var ri) ? ri.GetString() ?? "" : "";
+                        string releaseNotes = root.TryGetProperty("release_notes", out var rn) ? rn.GetString() ?? "" : "";
 
                         if (string.IsNullOrWhiteSpace(latestVersion)) return null;
 
