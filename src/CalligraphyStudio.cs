@@ -215,7 +215,6 @@ string tmpPath = Path.Combine(Path.GetTempPath(), "TeluguCalligraphyArt.png");
                 System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo {
                     FileName = psExe, Arguments = "\"" + tmpPath + "\"", UseShellExecute = true
                 });
-                if (StatusLabel != null) StatusLabel.Text = "🚀 Opened in Photoshop!";
                 if (StatusLabel != null) StatusLabel.Text = "🚀 Launched in Photoshop! Press Ctrl+V to paste onto any open canvas.";
             }
             catch (Exception ex) { if (StatusLabel != null) StatusLabel.Text = "❌ " + ex.Message; }
